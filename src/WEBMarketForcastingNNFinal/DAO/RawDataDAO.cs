@@ -14,7 +14,7 @@ namespace DAO
             string line;
 
             StreamReader sr = null;
-            rawData.ID = fileName.Substring(fileName.LastIndexOf('\\') + 1);
+            rawData.ID = fileName.Substring(fileName.LastIndexOf(Path.DirectorySeparatorChar) + 1);
             rawData.ID = rawData.ID.Remove(rawData.ID.IndexOf('.'));
             try
             {
@@ -73,7 +73,7 @@ namespace DAO
             try
             {
                 StreamWriter sw = new StreamWriter(ofName);
-                string line = ifName.Substring(ifName.LastIndexOf('\\') + 1);
+                string line = ifName.Substring(ifName.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                 line = line.Replace(".csv", "");
                 sw.WriteLine(line);
                 line = (rawData.RawRecords.Count - numDaysBefore - numDaysPredict + 1).ToString();
