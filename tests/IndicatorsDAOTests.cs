@@ -17,6 +17,12 @@ namespace DAO.Tests
             Assert.Equal(10.25, IndicatorsDAO.CalculateEMA(Prices, 2, 3), 10);
             double[] bb = IndicatorsDAO.CalculateBB(Prices, 2, 2, 2);
             Assert.Equal(new[] { 10.5, 11.5, 9.5 }, bb);
+
+            // a rise then a gap below the previous close: TR 1 + 3.5, +DM 1 + 0, -DM 0 + 3
+            double[] high = { 10, 11, 10 }, low = { 9, 10, 7 }, close = { 10, 10.5, 8 };
+            Assert.Equal(100 / 4.5, IndicatorsDAO.CalculateDIU(close, high, low, 2, 2), 10);
+            Assert.Equal(300 / 4.5, IndicatorsDAO.CalculateDID(close, high, low, 2, 2), 10);
+            Assert.Equal(1050 / (10.5 + 25 / 3.0), IndicatorsDAO.CalculateMFI(close, high, low, new long[] { 1, 1, 1 }, 2, 2), 10);
         }
 
         [Fact]

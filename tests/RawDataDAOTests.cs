@@ -63,6 +63,17 @@ namespace DAO.Tests
         }
 
         [Fact]
+        public void ProcessType8OutputsTheRocOverTheDaysPredicted()
+        {
+            string outFile = Path.GetTempFileName();
+            new RawDataDAO().ProcessRawData(TestData.WriteRaw(40), outFile, 8, 21, 10);
+
+            ProcessedDataDTO data = new ProcessedDataDAO().LoadData(outFile);
+            Assert.Equal(10, data.Dates.Length);
+            Assert.Equal((data.ActualClosePrices[0] - data.CurClosePrices[0]) * 100 / data.CurClosePrices[0], data.ActualOutputs[0], 10);
+        }
+
+        [Fact]
         public void UnknownTypeWritesOnlyIdAndCount()
         {
             string outFile = Path.GetTempFileName();

@@ -322,7 +322,7 @@ namespace DAO
                         string attributeHeader_1 = "[ROC-5],[ROC-10],[ROC-15],[ROC-20],[EMA15],[Output]";
                         line += attributeHeader_1;
                         sw.WriteLine(line);
-                        for (int i = 20; i < rawData.RawRecords.Count - 5; i++)
+                        for (int i = 20; i < rawData.RawRecords.Count - numDaysPredict; i++)
                         {
                             line = rawData.RawRecords[i + numDaysPredict].Date.ToShortDateString() + ","
                                 + rawData.RawRecords[i].ClosePrice + "," + rawData.RawRecords[i + numDaysPredict].ClosePrice + ",";
@@ -338,7 +338,7 @@ namespace DAO
                             line = line.Replace("[ROC-20]", roc20.ToString());
                             double ema15 = closePrices[i] - IndicatorsDAO.CalculateEMA(closePrices, i, 15);
                             line = line.Replace("[EMA15]", ema15.ToString());
-                            ROC = IndicatorsDAO.CalculateROC(closePrices, i, 5);
+                            ROC = IndicatorsDAO.CalculateROC(closePrices, i, numDaysPredict);
                             line = line.Replace("[Output]", ROC.ToString());
                             sw.WriteLine(line);
                         }

@@ -61,8 +61,8 @@ namespace DAO
 			double PLUS_DM = 0, TR = 0;
 			for(int i = curIndex - period + 1; i <= curIndex; i++)
 			{
-				PLUS_DM += (highPrices[i] - highPrices[i - 1]);
-				double TRI = FindMax(highPrices[i] - lowPrices[i], highPrices[i] - closePrices[i - 1], lowPrices[i] - closePrices[i - 1]);
+				PLUS_DM += Math.Max(0, highPrices[i] - highPrices[i - 1]);
+				double TRI = FindMax(highPrices[i] - lowPrices[i], highPrices[i] - closePrices[i - 1], closePrices[i - 1] - lowPrices[i]);
 				TR += TRI; 
 			}
 
@@ -79,8 +79,8 @@ namespace DAO
 			double PLUS_DM = 0, TR = 0;
 			for(int i = curIndex - period + 1; i <= curIndex; i++)
 			{
-				PLUS_DM += (lowPrices[i] - lowPrices[i - 1]);
-				double TRI = FindMax(highPrices[i] - lowPrices[i], highPrices[i] - closePrices[i - 1], lowPrices[i] - closePrices[i - 1]);
+				PLUS_DM += Math.Max(0, lowPrices[i - 1] - lowPrices[i]);
+				double TRI = FindMax(highPrices[i] - lowPrices[i], highPrices[i] - closePrices[i - 1], closePrices[i - 1] - lowPrices[i]);
 				TR += TRI; 
 			}
 
@@ -139,7 +139,7 @@ namespace DAO
 			}
 
 			// compute MFI
-			double MFI = CMFA * 100 / (CMF + CMFA);
+			double MFI = CMF * 100 / (CMF + CMFA);
 			return MFI;
 		}
 		//=======================================================
