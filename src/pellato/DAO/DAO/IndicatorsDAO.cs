@@ -76,16 +76,16 @@ namespace DAO
 			if(curIndex - period + 1 < 1 || curIndex > closePrices.Length - 1)
 				return double.NaN;
 			// conmpute 
-			double PLUS_DM = 0, TR = 0;
+			double MINUS_DM = 0, TR = 0;
 			for(int i = curIndex - period + 1; i <= curIndex; i++)
 			{
-				PLUS_DM += Math.Max(0, lowPrices[i - 1] - lowPrices[i]);
+				MINUS_DM += Math.Max(0, lowPrices[i - 1] - lowPrices[i]);
 				double TRI = FindMax(highPrices[i] - lowPrices[i], highPrices[i] - closePrices[i - 1], closePrices[i - 1] - lowPrices[i]);
 				TR += TRI; 
 			}
 
 			// compute DID
-			double DID = PLUS_DM / TR * 100;
+			double DID = MINUS_DM / TR * 100;
 			return DID;
 		}
 		//========================================================
