@@ -211,16 +211,16 @@ namespace DAO
 				return null;
 			double[] MACD = new double[2];
 
-			double[] EMA = new double[curIndex + 1];
-			// tinh emaLong - emaShort
-			for(int i = 0; i < EMA.Length; i++)
+			double[] macdLine = new double[curIndex + 1];
+			// tinh emaShort - emaLong
+			for(int i = 0; i < macdLine.Length; i++)
 			{
-				double emaLong = CalculateEMA(closePrices, i, period1);
-				double emaShort = CalculateEMA(closePrices, i, period2);
-				EMA[i] = emaLong - emaShort;
+				double emaShort = CalculateEMA(closePrices, i, period1);
+				double emaLong = CalculateEMA(closePrices, i, period2);
+				macdLine[i] = emaShort - emaLong;
 			}
-			MACD[0] = EMA[curIndex] ; // emaLong - emaShort
-			MACD[1] = CalculateEMA(EMA, curIndex, period3); // tinh ema cua (emaLong - emaShort)
+			MACD[0] = macdLine[curIndex] ; // emaShort - emaLong
+			MACD[1] = CalculateEMA(macdLine, curIndex, period3); // tinh ema cua (emaShort - emaLong)
 			return MACD;
 		}
 		//====================================================================
