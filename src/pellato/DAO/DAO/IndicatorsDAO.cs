@@ -121,25 +121,25 @@ namespace DAO
 		{
 			if(curIndex - period + 1 < 1 || curIndex > closePrices.Length - 1)
 				return double.NaN;
-			// conmpute TTYPRICE 
-			double CMF = 0, CMFA = 0;
+			// conmpute typicalPrice 
+			double positiveMoneyFlow = 0, negativeMoneyFlow = 0;
 			for(int i = curIndex - period + 1; i <= curIndex; i++)
 			{
-				double TTYPRICE = (closePrices[i] + highPrices[i] + lowPrices[i]) / 3;
-				double TTYPRICEPN = (closePrices[i-1] + highPrices[i-1] + lowPrices[i-1]) / 3;
-				if(TTYPRICE > TTYPRICEPN)
+				double typicalPrice = (closePrices[i] + highPrices[i] + lowPrices[i]) / 3;
+				double prevTypicalPrice = (closePrices[i-1] + highPrices[i-1] + lowPrices[i-1]) / 3;
+				if(typicalPrice > prevTypicalPrice)
 				{
-					CMF += (TTYPRICE * volumes[i]);
+					positiveMoneyFlow += (typicalPrice * volumes[i]);
 				}
-				else if(TTYPRICE < TTYPRICEPN)
+				else if(typicalPrice < prevTypicalPrice)
 				{
-					CMFA += (TTYPRICE * volumes[i]);
+					negativeMoneyFlow += (typicalPrice * volumes[i]);
 				}
 				
 			}
 
 			// compute MFI
-			double MFI = CMF * 100 / (CMF + CMFA);
+			double MFI = positiveMoneyFlow * 100 / (positiveMoneyFlow + negativeMoneyFlow);
 			return MFI;
 		}
 		//=======================================================
