@@ -264,28 +264,28 @@ namespace DAO
 		//=====================================================================================
 		public static double CalculateAroonUp(double[] closePrices, int curIndex, int period)
 		{
-			int a = curIndex;
+			int highestIndex = curIndex;
 			for(int i = 1; i < period; i++)
 			{
-				if(closePrices[curIndex - i] > closePrices[a])
+				if(closePrices[curIndex - i] > closePrices[highestIndex])
 				{
-					a = curIndex - i;
+					highestIndex = curIndex - i;
 				}
 			}
-			return 100.0 * (period - (curIndex - a)) / period;
+			return 100.0 * (period - (curIndex - highestIndex)) / period;
 		}
 		//=======================================================================================
 		public static double CalculateAroonDown(double[] closePrices, int curIndex, int period)
 		{
-			int a = curIndex;
+			int lowestIndex = curIndex;
 			for(int i = 1; i < period; i++)
 			{
-				if(closePrices[curIndex - i] < closePrices[a])
+				if(closePrices[curIndex - i] < closePrices[lowestIndex])
 				{
-					a = curIndex - i;
+					lowestIndex = curIndex - i;
 				}
 			}
-			return 100.0 * (period - (curIndex - a ))/ period;
+			return 100.0 * (period - (curIndex - lowestIndex ))/ period;
 		}
 		//======================================================================================
 		public static double CalculateWilliam(double[] closePrices, double[] highPrices, double[] lowPrices,
