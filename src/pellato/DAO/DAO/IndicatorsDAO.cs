@@ -39,7 +39,7 @@ namespace DAO
 			}
 
 			// compute PSY
-			double PSY = (double)countUp / (double) period * 100;
+			double PSY = (double)countUp / period * 100;
 			return PSY;
 		}
 		//========================================================
@@ -113,7 +113,7 @@ namespace DAO
 			totalVolume /= 2; // khoi luong bien dong trung binh
 			
 			// compute volume ratio
-			double VR = (double)upVolume / (double)downVolume;
+			double VR = (double)upVolume / downVolume;
 			return VR;
 		}
 		//======================================================
