@@ -25,12 +25,12 @@ namespace DAO
                 line = sr.ReadToEnd();
                 sr.Close();
 
-                string[] words = Regex.Split(line, "\n");
-                for(int i = 0; i < words.Length; i++)
+                string[] lines = Regex.Split(line, "\n");
+                for(int i = 0; i < lines.Length; i++)
                 {
-                    if (words[i] == "")
+                    if (lines[i] == "")
                         continue;
-                    line = words[i];
+                    line = lines[i];
                     rawRecord = new RawRecordDTO();
                     rawRecord.GetData(line);
                     rawData.RawRecords.Add(rawRecord);
